@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/* This script will rotate the attached game object in time with
+ * the internal clock. This is most useful for loading indicators.
+ */
+
+public class SimpleSpin : MonoBehaviour {
+
+	public float spinSpeed;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// The angle comes from total time rather than per-frame steps, so spinSpeed is roughly
+		// degrees per second.
+		transform.rotation = Quaternion.Euler(0, 0, transform.rotation.z + Time.time * spinSpeed);
+	}
+}
