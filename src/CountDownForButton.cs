@@ -28,9 +28,8 @@ public class CountDownForButton : MonoBehaviour {
 	void Update () {
 
 		if(doingCowntDown) {
-			// The elapsed time is negative, so the floor drops one step almost at once. With
-			// countFrom 5: 5 at 0 s, 4 at 0.3 s, and completion at just over 4 s.
-			int result = countFrom + Mathf.FloorToInt(startCountdownTime-Time.time);
+			// With countFrom 5: 5 for the first second, then 4, 3, 2, 1, and completion at 5 s.
+			int result = countFrom - Mathf.FloorToInt(Time.time - startCountdownTime);
 			if(result <= 0) {
 				doingCowntDown = false;
 				onCountDownComplete.Invoke();

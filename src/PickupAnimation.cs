@@ -16,9 +16,8 @@ public class PickupAnimation : MonoBehaviour {
 
 	private void Update () {
 		if (pickedUp == true) {
-			// Subtracts pickupTime from pickupSpeed * Time.time rather than scaling elapsed time,
-			// so the per-frame rise depends on pickupSpeed.
-			transform.position = new Vector2(transform.position.x, transform.position.y + (pickupSpeed * Time.time - pickupTime));
+			// The per-frame rise grows with the time since the pickup, scaled by pickupSpeed.
+			transform.position = new Vector2(transform.position.x, transform.position.y + (pickupSpeed * (Time.time - pickupTime)));
 		}
 
 		// Destroys the object once it leaves the band from -14 to 14.

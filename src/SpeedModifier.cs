@@ -123,7 +123,7 @@ public class SpeedModifier : MonoBehaviour
             return;
         }
 
-        if (!isTweeningLight && slowMotionEndTime < Time.time - slowMotionEasingDuration) {
+        if (!isTweeningLight && slowMotionEndTime - slowMotionEasingDuration < Time.time) {
             isTweeningLight = true;
             lightFadeInScript.SetIntensity(preSlowMotionLightStrength, slowMotionEasingDuration);
             return;
