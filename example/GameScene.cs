@@ -191,6 +191,7 @@ public static partial class Scenes {
 	static GameObject Pickup<T>(string name, GameObject prefabs, Action<T> setup) where T : Obstacle {
 		GameObject pickup = Item(name, prefabs, typeof(T), typeof(PickupAnimation), typeof(TextureFlipper));
 		pickup.GetComponent<TextureFlipper>().fadeSpeed = 3;
+		pickup.GetComponent<PickupAnimation>().pickupSpeed = 2;
 		setup(pickup.GetComponent<T>());
 		return pickup;
 	}

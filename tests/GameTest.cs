@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -64,9 +66,17 @@ public abstract class GameTest : IDisposable {
 		Do("press Play");
 	}
 
+	/// <summary>
+	/// Runs frames until the condition holds; frames spent waiting on a web call don't count.
+	/// </summary>
 	protected void Until(Func<bool> condition, float seconds = 30) {
+		Stopwatch clock = Stopwatch.StartNew();
 		for (int frame = 0; !condition(); frame++) {
-			Assert.True(frame < seconds / Session.frameTime, "timed out");
+			Assert.True(frame < seconds / Session.frameTime && clock.ElapsedMilliseconds < 20000, "timed out");
+			if (PlayerLoop.waiting) {
+				Thread.Sleep(2);
+				frame--;
+			}
 			session.Frames(1);
 		}
 	}
