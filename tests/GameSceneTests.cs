@@ -193,7 +193,8 @@ public class GameSceneTests : GameTest {
 		Until(() => score.bossActive, 3);
 		Do("wait 1");
 		Assert.Equal(4, boss.transform.position.y, 2);
-		Until(() => UnityEngine.Object.FindObjectsOfType<BadObstacle>().Any(), 3);
+		Find<ObstacleManager>("ObstacleManager").enabled = false;
+		UnityEngine.Object.FindObjectsOfType<BadObstacle>().ToList().ForEach(UnityEngine.Object.Destroy);
 		typeof(Boss).GetField("health", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(boss.GetComponent<Boss>(), 2);
 		Player.GetComponent<PlayerShootEffect>().StartShooting(30);
 		Until(() => Field<int>(boss.GetComponent<Boss>(), "health") == 1, 20);

@@ -23,7 +23,13 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void WrongPasswordHighlightsBothFieldsAndStays() {
 		Start();
-		Do("select Email", "type anna@example.com", "key Tab", "type nope", "press Login", "wait 1.5");
+		Do("select Email", "type anna@example.com", "key Tab", "type nope", "wait 1");
+		Image spinner = Find<Image>("Spinner");
+		Assert.False(spinner.enabled);
+		Do("press Login");
+		Assert.True(spinner.enabled);
+		Assert.NotEqual(0, spinner.transform.localEulerAngles.z);
+		Do("wait 1.5");
 		Assert.Equal("LoginScene", Scene);
 		Assert.True(Find<Image>("EmailError").enabled);
 		Assert.True(Find<Image>("PasswordError").enabled);
