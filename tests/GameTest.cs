@@ -31,6 +31,9 @@ public abstract class GameTest : IDisposable {
 
 	public void Dispose() {
 		server.Stop();
+		if (Directory.Exists(folder)) {
+			Directory.Delete(folder, true);
+		}
 	}
 
 	protected static int FreePort() {
