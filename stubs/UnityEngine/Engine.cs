@@ -65,15 +65,12 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public bool playOnAwake;
-		public bool isPlaying { get; private set; }
 
 		public void Play() {
-			isPlaying = true;
 			Console.WriteLine("sound: " + name);
 		}
 
 		public void Stop() {
-			isPlaying = false;
 		}
 	}
 
