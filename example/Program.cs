@@ -137,5 +137,11 @@ public class Session {
 		foreach (Graphic graphic in Object.FindObjectsOfType<Graphic>().Where(g => g.enabled && !(g is Text))) {
 			Console.WriteLine($"  {graphic.name} (screen) at {(Vector2)graphic.transform.position} alpha {graphic.color.a:0.00}");
 		}
+		foreach (Light light in Object.FindObjectsOfType<Light>().Where(l => l.enabled)) {
+			Console.WriteLine($"  {light.name} intensity {light.intensity:0.00}");
+		}
+		foreach (Slider slider in Object.FindObjectsOfType<Slider>().Where(s => s.enabled)) {
+			Console.WriteLine($"  {slider.name} (screen) at {(Vector2)slider.transform.position} value {slider.value:0.00} volume {AudioListener.volume:0.00}");
+		}
 	}
 }
