@@ -203,7 +203,7 @@ public static partial class Scenes {
 		return movement.gameObject;
 	}
 
-	static GameObject World(string name, Transform parent, float x, float y, float width, float height, params Type[] types) {
+	public static GameObject World(string name, Transform parent, float x, float y, float width, float height, params Type[] types) {
 		GameObject gameObject = Place(new GameObject(name, types), parent, x, y);
 		gameObject.transform.localScale = new Vector3(width, height, 1);
 		return gameObject;

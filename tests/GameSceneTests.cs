@@ -195,7 +195,7 @@ public class GameSceneTests : GameTest {
 		Assert.Equal(4, boss.transform.position.y, 2);
 		Find<ObstacleManager>("ObstacleManager").enabled = false;
 		UnityEngine.Object.FindObjectsOfType<BadObstacle>().ToList().ForEach(UnityEngine.Object.Destroy);
-		typeof(Boss).GetField("health", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(boss.GetComponent<Boss>(), 2);
+		Scenes.Set(boss.GetComponent<Boss>(), "health", 2);
 		Player.GetComponent<PlayerShootEffect>().StartShooting(30);
 		Until(() => Field<int>(boss.GetComponent<Boss>(), "health") == 1, 20);
 		float before = score.score;

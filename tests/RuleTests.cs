@@ -5,12 +5,6 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 public class RuleTests : GameTest {
-	static GameObject Sized(string name, float width, float height, params System.Type[] types) {
-		GameObject gameObject = new GameObject(name, types);
-		gameObject.transform.localScale = new Vector3(width, height, 1);
-		return gameObject;
-	}
-
 	[Fact]
 	public void SpawnTimerFiresPastItsMaximumAndStandsStillInTutorialPause() {
 		SpeedModifier speed = new GameObject("Speed", typeof(SpeedModifier)).GetComponent<SpeedModifier>();
@@ -34,7 +28,7 @@ public class RuleTests : GameTest {
 	public void ColumnsAreCentredInTheirSlotsAndTheMiddleIsHalfTheCountRoundedDown() {
 		ColumnsContainer columns = new GameObject("Columns", typeof(ColumnsContainer)).GetComponent<ColumnsContainer>();
 		columns.columnPrefab = new GameObject("Column");
-		columns.backDrop = Sized("Backdrop", 10, 16, typeof(MeshCollider));
+		columns.backDrop = Scenes.World("Backdrop", null, 0, 0, 10, 16, typeof(MeshCollider));
 		columns.Init();
 		Assert.Equal(new[] { -4f, -2f, 0f, 2f, 4f }, columns.columnCoordinates.Select(x => (float)System.Math.Round(x, 3)));
 		Assert.Equal(2, columns.GetMiddleColumnIndex());
@@ -151,7 +145,7 @@ public class RuleTests : GameTest {
 		Find<ScoreCounter>("Score").score = 300;
 		Until(() => manager.currentBoss != null, 3);
 		manager.enabled = false;
-		typeof(ObstacleManager).GetField("bossItemSkipCounter", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, 0);
+		Scenes.Set(manager, "bossItemSkipCounter", 0);
 		int rocks = manager.GetComponentsInChildren<BadObstacle>().Length;
 		int pickups = manager.GetComponentsInChildren<ShootPickup>().Length;
 		MethodInfo spawn = typeof(ObstacleManager).GetMethod("SpawnBossObstacles", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -203,11 +197,8 @@ public class RuleTests : GameTest {
 	public void RowBoundsCoverItsSpritesAndItsHeightIsTheScreens() {
 		Row row = new GameObject("Row", typeof(Row)).GetComponent<Row>();
 		row.transform.position = new Vector3(0, 5, 0);
-		Sized("Left", 1, 1, typeof(SpriteRenderer)).transform.SetParent(row.transform);
-		row.transform.GetChild(0).localPosition = Vector3.zero;
-		GameObject right = Sized("Right", 2, 1, typeof(SpriteRenderer));
-		right.transform.position = new Vector3(4, 6, 0);
-		right.transform.SetParent(row.transform);
+		Scenes.World("Left", row.transform, 0, 0, 1, 1, typeof(SpriteRenderer));
+		Scenes.World("Right", row.transform, 4, 1, 2, 1, typeof(SpriteRenderer));
 		Bounds bounds = row.GetBounds();
 		Assert.Equal((-0.5f, 4.5f, 5f, 6.5f), (bounds.min.x, bounds.min.y, bounds.max.x, bounds.max.y));
 		Assert.Equal(Screen.height, row.GetHeight());

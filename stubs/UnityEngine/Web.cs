@@ -50,8 +50,10 @@ namespace UnityEngine {
 	}
 
 	public static class JsonUtility {
+		internal static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+
 		public static T FromJson<T>(string json) {
-			return JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions { IncludeFields = true });
+			return JsonSerializer.Deserialize<T>(json, options);
 		}
 	}
 
@@ -73,7 +75,7 @@ namespace UnityEngine {
 				return null;
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) {
-				Object asset = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, new JsonSerializerOptions { IncludeFields = true });
+				Object asset = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, JsonUtility.options);
 				asset.name = path;
 				PlayerLoop.Send(asset, "Awake");
 				return asset;
