@@ -16,7 +16,7 @@ public class CloudMovement : MonoBehaviour {
 		Vector2 localScale = rect.localScale;
 		// The cloud's own width is used as a margin, so it is fully out of view before wrapping.
 		margin = rect.sizeDelta.x;
-		screenEdge = new Vector2(absoluteSize.y * worldScale.y * localScale.y, absoluteSize.x * worldScale.x * localScale.x);
+		screenEdge = new Vector2(absoluteSize.x * worldScale.x * localScale.x, absoluteSize.y * worldScale.y * localScale.y);
 		rectTransform = GetComponent<RectTransform>();
 	}
 	

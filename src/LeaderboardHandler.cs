@@ -36,7 +36,7 @@ public class LeaderboardHandler : MonoBehaviour
 
             rect.localScale = Vector2.one;
 
-            string shortName = list[i].first_name[0].ToString().ToUpper() + ". " + list[i].last_name[0].ToString().ToUpper() + ".";
+            string shortName = list[i].first_name.Substring(0, Mathf.Min(1, list[i].first_name.Length)).ToUpper() + ". " + list[i].last_name.Substring(0, Mathf.Min(1, list[i].last_name.Length)).ToUpper() + ".";
 
             leaderboardItem.GetComponent<LeaderboardItem>().SetItem(list[i].rank.ToString(), shortName, list[i].highscore, list[i].is_player, list[i].rank_image_id);
 

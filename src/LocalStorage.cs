@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -61,14 +62,23 @@ public class LocalStorage : MonoBehaviour
             saveFile = File.Open(Application.persistentDataPath + "/" + userKey + "_" + file, FileMode.Open);
             formatter = new BinaryFormatter();
 
-            if(saveFile != null && saveFile.Length > 0)
+            try
             {
-                data = (GameData)formatter.Deserialize(saveFile);
+                if(saveFile != null && saveFile.Length > 0)
+                {
+                    data = (GameData)formatter.Deserialize(saveFile);
 
-                AudioListener.volume = data.volume;
+                    AudioListener.volume = data.volume;
+                }
             }
-
-            saveFile.Close();
+            catch (SerializationException)
+            {
+                // An unreadable save file counts as none; the next save writes over it.
+            }
+            finally
+            {
+                saveFile.Close();
+            }
         }
     }
 

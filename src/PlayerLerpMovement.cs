@@ -74,7 +74,7 @@ public class PlayerLerpMovement : MonoBehaviour {
 			} else if (sprite.transform.localEulerAngles.y < 180) {
 				sprite.transform.localEulerAngles = new Vector3(0, sprite.transform.localEulerAngles.y * 0.99f, sprite.transform.localEulerAngles.z * 0.99f);
 			}
-			if(transform.localEulerAngles.y < .1f || transform.localEulerAngles.y > 359.9f) {
+			if(sprite.transform.localEulerAngles.y < .1f || sprite.transform.localEulerAngles.y > 359.9f) {
 				sprite.transform.localEulerAngles = clone.transform.localEulerAngles = Vector3.zero;
 			}
 		}

@@ -75,11 +75,11 @@ public class PopinMovement : MonoBehaviour {
 		{
 			if (percentage > targetPercentage) 
 			{
-				percentage = 1-Mathf.Max(targetPercentage, (Time.time - popTimeStart-delay) / popDuration);
+				percentage = 1-Mathf.Clamp((Time.time - popTimeStart-delay) / popDuration, targetPercentage, 1);
 			}
 			else if (percentage < targetPercentage)
 			{
-				percentage = Mathf.Min(targetPercentage, (Time.time - popTimeStart-delay) / popDuration);
+				percentage = Mathf.Clamp((Time.time - popTimeStart-delay) / popDuration, 0, targetPercentage);
 			}
 
 			// Eases with sin(p³·π/2): 0 maps to 0, 1 to 1, and 0.5 to about 0.2, so motion is slow

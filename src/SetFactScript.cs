@@ -36,14 +36,17 @@ public class SetFactScript : MonoBehaviour {
         // get next creative
         CreativeData data = LocalStorage.languageDataCreative.GetNextCreative(LocalStorage.data.selectedLanguageIndex);
         
-        // The previous clip and its audio are stopped before new ones are added.
+        // The previous clip and its audio are stopped and removed before new ones are added.
         if (videoPlayer != null) {
+            StopAllCoroutines();
             videoPlayer.Stop();
+            Destroy(videoPlayer);
             videoPlayer = null;
         }
 
         if (audioSource != null) {
             audioSource.Stop();
+            Destroy(audioSource);
             audioSource = null;
         }
         

@@ -16,8 +16,7 @@ public class SimpleSpin : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// The angle comes from total time rather than per-frame steps, so spinSpeed is roughly
-		// degrees per second.
-		transform.rotation = Quaternion.Euler(0, 0, transform.rotation.z + Time.time * spinSpeed);
+		// Each frame adds its share of spinSpeed, in degrees per second.
+		transform.rotation = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z + Time.deltaTime * spinSpeed);
 	}
 }

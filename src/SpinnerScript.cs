@@ -46,7 +46,7 @@ public class SpinnerScript : MonoBehaviour {
 		if (isSpinning)
 		{
 			// Spin
-			transform.rotation = Quaternion.Euler(0, 0, transform.rotation.z + Time.time * spinSpeed);
+			transform.rotation = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z + Time.deltaTime * spinSpeed);
 		
 			// Fade in
 			myRenderer.enabled = true;

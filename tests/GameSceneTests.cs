@@ -211,7 +211,11 @@ public class GameSceneTests : GameTest {
 		Play();
 		Find<ObstacleManager>("ObstacleManager").enabled = false;
 		Find<ScoreCounter>("Score").score = 1500;
+		Transform panel = GameObject.Find("GameOverPanel").transform;
+		float top = panel.position.y;
 		Drop("Rock1", 0, -2);
+		Until(() => panel.position.y != top, 5);
+		Assert.True(panel.position.y < top);
 		Until(() => Text("Rank") != "", 5);
 		string final = Text("FinalScore");
 		Assert.True(int.Parse(final) >= 1500);

@@ -116,6 +116,11 @@ public class MenuTests : GameTest {
 		Assert.Equal(320f / 180f, Find<AspectRatioFitter>("FactVideo").aspectRatio, 3);
 		Assert.Same(player.texture, Find<RawImage>("FactVideo").texture);
 		Assert.False(Find<Image>("FactImage").enabled);
+
+		Do("press Next", "press Next", "press Next", "press Next");
+		Assert.Equal("Moving clouds", Text("FactTitle"));
+		Assert.True(Assert.Single(Find<SetFactScript>("Fact").GetComponentsInChildren<UnityEngine.Video.VideoPlayer>()).isPlaying);
+		Assert.Single(Find<SetFactScript>("Fact").GetComponentsInChildren<AudioSource>());
 	}
 
 	[Fact]

@@ -55,7 +55,7 @@ namespace UnityEngine {
 		public float y;
 		public float z;
 		public float w;
-		internal Vector3 eulerAngles;
+		public Vector3 eulerAngles;
 
 		public static Quaternion identity { get { return Euler(0, 0, 0); } }
 
@@ -119,6 +119,7 @@ namespace UnityEngine {
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
