@@ -169,27 +169,27 @@ public class ObstacleManager : MonoBehaviour {
 			}
 
 			for (int i = 0; i < obstacleList.Count; i++) {
-				Vector3 selratixPos = columnsContainer.GetColumnByIndex(obstacleList[i]).transform.position;
-				selratixPos = new Vector2(selratixPos.x, baseStartHeight + yOffsetPerColumn[obstacleList[i]]);
-				GameObject selratixItem = null;
+				Vector3 spawnPos = columnsContainer.GetColumnByIndex(obstacleList[i]).transform.position;
+				spawnPos = new Vector2(spawnPos.x, baseStartHeight + yOffsetPerColumn[obstacleList[i]]);
+				GameObject spawnObject = null;
 				// A pickup replaces an obstacle when the random roll exceeds
 				// pickupSpawnAmountModifier, but at most once per pickups.maximumTime; at the
 				// default 1.0 only the forced middle column can yield one.
 				if ((Random.value > pickupSpawnAmountModifier || obstacleList[i] == noPickUpIndex) && pickUpAllowedSpawnTime < Time.time) {
 					pickUpAllowedSpawnTime = Time.time + pickups.maximumTime;
-					selratixItem = Instantiate(pickups.spawnableObjects[Random.Range(0, pickups.spawnableObjects.Length)], selratixPos, Quaternion.identity);
+					spawnObject = Instantiate(pickups.spawnableObjects[Random.Range(0, pickups.spawnableObjects.Length)], spawnPos, Quaternion.identity);
 				} else if (obstacleList[i] != noPickUpIndex) {
-					selratixItem = Instantiate(obstacles.spawnableObjects[Random.Range(0, obstacles.spawnableObjects.Length)], selratixPos, Quaternion.identity);
+					spawnObject = Instantiate(obstacles.spawnableObjects[Random.Range(0, obstacles.spawnableObjects.Length)], spawnPos, Quaternion.identity);
 				}
 
-				if (selratixItem != null) {
-					selratixItem.transform.parent = transform;
-					selratixItem.transform.position = selratixPos;
-					selratixItem.transform.localScale = Vector3.one;
-					Obstacle selratixObj = selratixItem.GetComponent<Obstacle>();
-					if (selratixObj != null) {
-						selratixObj.InitPlayerObject(playerObject);
-						selratixObj.speedModifier = speedModifier;
+				if (spawnObject != null) {
+					spawnObject.transform.parent = transform;
+					spawnObject.transform.position = spawnPos;
+					spawnObject.transform.localScale = Vector3.one;
+					Obstacle spawnObj = spawnObject.GetComponent<Obstacle>();
+					if (spawnObj != null) {
+						spawnObj.InitPlayerObject(playerObject);
+						spawnObj.speedModifier = speedModifier;
 					}
 				}
 			}
@@ -212,30 +212,30 @@ public class ObstacleManager : MonoBehaviour {
 		int pickupIndex = Random.Range(0, obstacleList.Count);
 
 		for (int i = 0; i < obstacleList.Count; i++) {
-			Vector3 selratixPos = columnsContainer.GetColumnByIndex(obstacleList[i]).transform.position;
+			Vector3 spawnPos = columnsContainer.GetColumnByIndex(obstacleList[i]).transform.position;
 			// lastBossIndex is at least 0 here because a boss is only set by CheckForNewBoss.
-			selratixPos = new Vector2(selratixPos.x, baseStartHeight + yOffsetPerColumnAndBossIndex[lastBossIndex % yOffsetPerColumnAndBossIndex.Count][obstacleList[i]]);
+			spawnPos = new Vector2(spawnPos.x, baseStartHeight + yOffsetPerColumnAndBossIndex[lastBossIndex % yOffsetPerColumnAndBossIndex.Count][obstacleList[i]]);
 			
-			GameObject selratixItem = null;
+			GameObject spawnObject = null;
 			if (i == pickupIndex) {
 				bossItemSkipCounter++;
 				
 				if (bossItemSkipCounter > 4) {
-					selratixItem = Instantiate(pickups.spawnableObjects[8], selratixPos, Quaternion.identity);
+					spawnObject = Instantiate(pickups.spawnableObjects[8], spawnPos, Quaternion.identity);
 					bossItemSkipCounter = 0;
 				}
 			} else {
-				selratixItem = Instantiate(obstacles.spawnableObjects[Random.Range(0, obstacles.spawnableObjects.Length)], selratixPos, Quaternion.identity);
+				spawnObject = Instantiate(obstacles.spawnableObjects[Random.Range(0, obstacles.spawnableObjects.Length)], spawnPos, Quaternion.identity);
 			}
 
-			if (selratixItem != null) {
-				selratixItem.transform.parent = transform;
-				selratixItem.transform.position = selratixPos;
-				selratixItem.transform.localScale = Vector3.one;
-				Obstacle selratixObj = selratixItem.GetComponent<Obstacle>();
-				if (selratixObj != null) {
-					selratixObj.InitPlayerObject(playerObject);
-					selratixObj.speedModifier = speedModifier;
+			if (spawnObject != null) {
+				spawnObject.transform.parent = transform;
+				spawnObject.transform.position = spawnPos;
+				spawnObject.transform.localScale = Vector3.one;
+				Obstacle spawnObj = spawnObject.GetComponent<Obstacle>();
+				if (spawnObj != null) {
+					spawnObj.InitPlayerObject(playerObject);
+					spawnObj.speedModifier = speedModifier;
 				}
 			}
 		}
