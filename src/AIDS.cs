@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AIDS : MonoBehaviour
 {
-    bool henk = false;
+    bool showOnNextUpdate = false;
 
     public GameObject target;
 
@@ -11,14 +11,14 @@ public class AIDS : MonoBehaviour
     /// </summary>
     public void IkBenEenAidsPatient() {
         target.SetActive(false);
-        henk = true;
+        showOnNextUpdate = true;
     }
 
     void Update()
     {
-        if(henk == true) {
+        if(showOnNextUpdate == true) {
             target.SetActive(true);
-            henk = false;
+            showOnNextUpdate = false;
         }
     }
 }
