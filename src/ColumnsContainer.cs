@@ -43,9 +43,9 @@ public class ColumnsContainer : MonoBehaviour
 
     public float GetHorizontalPositionByColumnIndex(int i)
     {
-        float addHalfColumnForCentering = 0.5f / (float)columnAmount;
+        float addHalfColumnForCentering = 0.5f / columnAmount;
         // Centres each column in its slot: 5 columns and width 10 give -4, -2, 0, 2, 4.
-        return (((float)i / (float)columnAmount + addHalfColumnForCentering) * gameDimensions.x) - (gameDimensions.x * 0.5f);
+        return (((float)i / columnAmount + addHalfColumnForCentering) * gameDimensions.x) - (gameDimensions.x * 0.5f);
     }
 
     private void GenerateColumns() 

@@ -35,7 +35,7 @@ public class GameObjectCycler : MonoBehaviour
                 // Splits the width into equal slots and jitters within each slot: half-width 3 and
                 // 3 objects give centres -2, 0, 2 with ±1 jitter.
                 Vector3 spawnPosition = new Vector3(
-                -gameScaling.screenEdgeVector.x + ((float)i / amountOfObjects) * (gameScaling.screenEdgeVector.x * 2) + gameScaling.screenEdgeVector.x / amountOfObjects + UnityEngine.Random.Range(-gameScaling.screenEdgeVector.x / amountOfObjects, gameScaling.screenEdgeVector.x / amountOfObjects),
+                -gameScaling.screenEdgeVector.x + (i / amountOfObjects) * (gameScaling.screenEdgeVector.x * 2) + gameScaling.screenEdgeVector.x / amountOfObjects + UnityEngine.Random.Range(-gameScaling.screenEdgeVector.x / amountOfObjects, gameScaling.screenEdgeVector.x / amountOfObjects),
                 14f + UnityEngine.Random.Range(0f, 2f),
                 0f);
                 int objectIndex;

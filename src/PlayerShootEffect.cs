@@ -30,7 +30,7 @@ public class PlayerShootEffect : MonoBehaviour {
 
 	void Shoot() {
 		Vector3 position = transform.position;
-	  	GameObject bullet = (GameObject)Instantiate(bulletPrefab);
+	  	GameObject bullet = Instantiate(bulletPrefab);
 	  	bullet.transform.position = position;
 	}
 

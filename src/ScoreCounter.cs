@@ -33,7 +33,7 @@ public class ScoreCounter : MonoBehaviour
         LocalStorage.LoadData();
         score = 0;
         speedModifier = speedModifierObject.GetComponent<SpeedModifier>();
-        text = this.GetComponent<Text>();
+        text = GetComponent<Text>();
     }
 
     public void ManuallyAdd(float amount)

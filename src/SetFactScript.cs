@@ -105,7 +105,7 @@ public class SetFactScript : MonoBehaviour {
 
 
         // Keeps the clip's shape, e.g. 1920x1080 gives 1.78.
-        aspectRatioFitter.aspectRatio = (float)videoToPlay.width / (float)videoToPlay.height;
+        aspectRatioFitter.aspectRatio = (float)videoToPlay.width / videoToPlay.height;
         factMovie.texture = videoPlayer.texture;
         videoPlayer.Play();
         audioSource.Play();

@@ -83,16 +83,16 @@ public class SyraTorAPI : MonoBehaviour
 	/// </summary>
 	public void DoAuthenticate() {		
 		LocalStorage.LoadData();
-		if(LocalStorage.data.email != emailField.text.ToString()) {
+		if(LocalStorage.data.email != emailField.text) {
 			LocalStorage.data = new GameData();
-			LocalStorage.data.email = emailField.text.ToString();
+			LocalStorage.data.email = emailField.text;
 			LocalStorage.SaveData(LocalStorage.data);
 		}
 
 		List<KeyValuePair<string,string>> paramList = new List<KeyValuePair<string,string>>()
 		{
-			new KeyValuePair<string,string>("username",emailField.text.ToString()),
-			new KeyValuePair<string,string>("password",passwordField.text.ToString())
+			new KeyValuePair<string,string>("username",emailField.text),
+			new KeyValuePair<string,string>("password",passwordField.text)
 		};
 		StartCoroutine(DoApiCall(authenticateUri, "post", paramList));
 	}
