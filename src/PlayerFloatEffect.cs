@@ -92,10 +92,9 @@ public class PlayerFloatEffect : MonoBehaviour {
 		// roughly 0.02 to 0.10 at amplitude 0.04.
 		float scaleModifier = 1.0f + (Mathf.Sin(Time.timeSinceLevelLoad * speedModifier.speed * floatSpeedModifier) + 1.5707964f) * floatAmplitude;
 
-		Transform cloneTransform = clone.transform;
 		Vector3 scaleModified = new Vector3(playerBaseScale.x * scaleModifier, playerBaseScale.y * scaleModifier, playerBaseScale.z * scaleModifier);
 
 		sprite.transform.localScale = scaleModified;
-		cloneTransform.localScale = scaleModified;
+		clone.transform.localScale = scaleModified;
 	}
 }

@@ -29,9 +29,8 @@ public class PlayerShootEffect : MonoBehaviour {
 	}
 
 	void Shoot() {
-		Vector3 position = transform.position;
 	  	GameObject bullet = Instantiate(bulletPrefab);
-	  	bullet.transform.position = position;
+	  	bullet.transform.position = transform.position;
 	}
 
 	void Update () {

@@ -201,8 +201,7 @@ public class SyraTorAPI : MonoBehaviour
 				headers[headerList[i].Key] = headerList[i].Value;
 			}
 		}
-		byte[] rawData = form.data;
-        WWW w = new WWW(apiBaseUrl + uri, rawData, headers);
+        WWW w = new WWW(apiBaseUrl + uri, form.data, headers);
 		yield return w;
 		if (!string.IsNullOrEmpty(w.error)) {
 			spinnerScript.StopSpin();
