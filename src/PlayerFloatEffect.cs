@@ -88,9 +88,9 @@ public class PlayerFloatEffect : MonoBehaviour {
 		}
 
 		groundLayer.transform.localScale = new Vector3(baseScale.x / floatModifier, baseScale.y / floatModifier, baseScale.z / floatModifier);
-		// The sine plus about pi/2 stays positive, so the pulse only ever enlarges the sprite, by
+		// The sine plus pi/2 stays positive, so the pulse only ever enlarges the sprite, by
 		// roughly 0.02 to 0.10 at amplitude 0.04.
-		float scaleModifier = 1.0f + (Mathf.Sin(Time.timeSinceLevelLoad * speedModifier.speed * floatSpeedModifier) + 1.5707964f) * floatAmplitude;
+		float scaleModifier = 1.0f + (Mathf.Sin(Time.timeSinceLevelLoad * speedModifier.speed * floatSpeedModifier) + Mathf.PI * 0.5f) * floatAmplitude;
 
 		Vector3 scaleModified = new Vector3(playerBaseScale.x * scaleModifier, playerBaseScale.y * scaleModifier, playerBaseScale.z * scaleModifier);
 
