@@ -13,7 +13,7 @@ public abstract class Obstacle : MonoBehaviour {
 	[HideInInspector]
 	public GameObject playerObject;
 
-	private void InitRenderer () {
+	private void InitHitBox () {
 		obstacleHitBox = GetComponent<BoxCollider2D>();
 	}
 
@@ -24,7 +24,7 @@ public abstract class Obstacle : MonoBehaviour {
 		playerHitbox = gameObj.GetComponentInChildren<BoxCollider2D>();
 		playerObject = gameObj;
 
-		InitRenderer();
+		InitHitBox();
 	}
 
 	private void Update () {

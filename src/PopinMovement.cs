@@ -24,11 +24,11 @@ public class PopinMovement : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Vector2 size = gameObject.transform.parent.gameObject.GetComponent<RectTransform>().localScale;
+		Vector2 parentScale = gameObject.transform.parent.gameObject.GetComponent<RectTransform>().localScale;
 		Vector2 rectSize = gameObject.GetComponent<RectTransform>().sizeDelta;
 		// Axes are crossed: X distance comes from the rect height and Y from the width, each grown
 		// by the margin. A 100x40 rect at scale 1 with margin 0.1 gives (44, 110).
-		popDistance = new Vector2(rectSize.y*size.y* (popMarginPercentage+1), rectSize.x*size.x* (popMarginPercentage+1));
+		popDistance = new Vector2(rectSize.y*parentScale.y* (popMarginPercentage+1), rectSize.x*parentScale.x* (popMarginPercentage+1));
 		startPosition = gameObject.transform.position;
 
 		if (startOpen)
@@ -84,9 +84,9 @@ public class PopinMovement : MonoBehaviour {
 
 			// Eases with sin(p³·π/2): 0 maps to 0, 1 to 1, and 0.5 to about 0.2, so motion is slow
 			// at first.
-			float transform = Mathf.Sin((percentage*percentage*percentage)*Mathf.PI*0.5f);
-			gameObject.transform.position = new Vector2(startPosition.x + transform * (popDirection.x * popDistance.x),
-																startPosition.y + transform * (popDirection.y * popDistance.y));
+			float easedPercentage = Mathf.Sin((percentage*percentage*percentage)*Mathf.PI*0.5f);
+			gameObject.transform.position = new Vector2(startPosition.x + easedPercentage * (popDirection.x * popDistance.x),
+																startPosition.y + easedPercentage * (popDirection.y * popDistance.y));
 		}
 	}
 }
